@@ -84,6 +84,7 @@ public class ChangeCamera : MonoBehaviour {
 
 	public void Change_Camera() {
 		if(tempoAtual < Time.time) {
+			tempoAtual = Time.time + tempoTroca;
 			// Wraps to the first view after the last one. With three views, index 2 becomes 3,
 			// which is past the last index, so it resets to 0.
 			camAtual ++;
