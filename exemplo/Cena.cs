@@ -38,7 +38,6 @@ public static class Cena {
 		controles.botaoFarol = new[] { Objeto("BotaoLigaFarol"), Objeto("BotaoDesligaFarol") };
 		controles.botaoEstac = new[] { Objeto("BotaoPuxaEstac"), Objeto("BotaoSoltaEstac") };
 		controles.setaMarcha = new[] { Objeto("MarchaR"), Objeto("MarchaN"), Objeto("MarchaD") };
-		controles.qualMarcha = 1;
 		controles.todasTelas = new[] { Objeto("TelaPainel"), Objeto("TelaPosto") };
 		controles.textDinheiro = Objeto("Dinheiro").AddComponent<Text>();
 		controles.camMap = Objeto("Mapa");

@@ -23,7 +23,7 @@ public class Controles : MonoBehaviour {
 	public GameObject[] botaoEstac;
 	public GameObject[] setaMarcha;
 	private float tempoTrocaMarcha = 0.3f;
-	public int qualMarcha = 0;
+	public int qualMarcha = 1;
 	public Drivetrain drivetrain;
 	public int qualTela = 0;
 	public GameObject[] todasTelas; //somentes para celular
