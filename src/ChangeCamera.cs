@@ -12,7 +12,7 @@ public class ChangeCamera : MonoBehaviour {
 	public bool[] isFollow;
 	public GameObject mCamera;
 	public int camAtual;
-	private float tempoAtual;
+	private float tempoProximaTroca;
 	public float tempoTroca = 0.5f;
 	public GameObject maos;
 	public GameObject motorista;
@@ -83,8 +83,8 @@ public class ChangeCamera : MonoBehaviour {
 	}
 
 	public void Change_Camera() {
-		if(tempoAtual < Time.time) {
-			tempoAtual = Time.time + tempoTroca;
+		if(tempoProximaTroca < Time.time) {
+			tempoProximaTroca = Time.time + tempoTroca;
 			// Wraps to the first view after the last one. With three views, index 2 becomes 3,
 			// which is past the last index, so it resets to 0.
 			camAtual ++;
