@@ -22,7 +22,7 @@ public class Controles : MonoBehaviour {
 	public GameObject[] botaoFarol;
 	public GameObject[] botaoEstac;
 	public GameObject[] setaMarcha;
-	private float tempoTrocaMarcha = 0.3f;
+	private float tempoProximaMarcha = 0.3f;
 	public int qualMarcha = 1;
 	public Drivetrain drivetrain;
 	public int qualTela = 0;
@@ -215,9 +215,9 @@ public class Controles : MonoBehaviour {
 		// The 0.3 s gap blocks repeated presses. Shifting cycles 0, 1, 2. Past 2 it returns to 0
 		// only when velo times 3.6 is below 1: velo 0.2 gives 0.72, so it resets; velo 5 gives 18,
 		// so it stays at 2.
-		if(Time.time > tempoTrocaMarcha) {
+		if(Time.time > tempoProximaMarcha) {
 			qualMarcha ++;
-			tempoTrocaMarcha = Time.time + 0.3f;
+			tempoProximaMarcha = Time.time + 0.3f;
 			if(qualMarcha > 2) {
 				if(drivetrain.velo*3.6f < 1) {
 					qualMarcha = 0;
