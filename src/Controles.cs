@@ -275,11 +275,11 @@ public class Controles : MonoBehaviour {
 	}
 
 	public void PagaCombustivel() {
-		FuelTank minhaG = FindObjectOfType(typeof(FuelTank)) as FuelTank;
+		FuelTank tanque = FindObjectOfType(typeof(FuelTank)) as FuelTank;
 		// Uses quantidadeParaEncher and totalCombustivel as they stand; this method does not
 		// compute either. For example, mD 450 with a total of 30 leaves 420, shown as "$ 420.00".
 		// It then returns to screen 0.
-		minhaG.currentFuel = minhaG.currentFuel + quantidadeParaEncher;
+		tanque.currentFuel = tanque.currentFuel + quantidadeParaEncher;
 		mD = mD - totalCombustivel;
 		textDinheiro.text = "$ " + mD.ToString("0.00");
 		TrocaTela(0);
